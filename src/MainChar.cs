@@ -15,6 +15,8 @@ public class MainChar : MyGameObject
 	static public string ANIM_WIN01 = "win01";
 	static public string ANIM_WIN02 = "win02";
 
+	static public int ANIM_RUN_INDEX = 3;
+
 	public float myVelocityX;
 	public float myVelocityY;
 	public float myVelocityZ;

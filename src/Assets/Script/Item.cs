@@ -84,7 +84,7 @@ public class Item {
 		{
 			return myGameObject.renderer;
 		}
-		if(myType == GameRes.ITEM_ACC_GIRL)
+		if(myType == ObstacleManager.TYPE_OBSTACLE_LADY)
 		{
 			foreach (Transform child in myGameObject.transform) 
 			{
@@ -97,7 +97,7 @@ public class Item {
 				}
 			}
 		}
-		else if(myType == GameRes.ITEM_ACC_MAN)
+		else if(myType == ObstacleManager.TYPE_OBSTACLE_GUY)
 		{
 			foreach (Transform child in myGameObject.transform) 
 			{

@@ -16,6 +16,7 @@ public class Game : MonoBehaviour {
     public static int STATE_TUTORIAL = 7;
 
     /* Game Menu State */
+    public static int MENU_STATE_NONE = 0;
     public static int MENU_STATE_MAIN_MENU = 1;
     public static int MENU_STATE_LEVEL_MENU = 2;
     public static int MENU_STATE_GAMEOVER_MENU = 3;
@@ -439,7 +440,7 @@ public class Game : MonoBehaviour {
             } else {
                 /* count down sound effect */
                 if (myItemTimeLeft < 3.5f) {
-                    if (myItemType == Item.TYPE_INVINCIBLE || myItemType == Item.TYPE_MAGNET || myItemType == Item.TYPE_SPEED) {
+                    if (myItemType == ItemManager.TYPE_INVINCIBLE || myItemType == ItemManager.TYPE_COIN_MAGNET || myItemType == ItemManager.TYPE_SPEED) {
                         if (Mathf.Floor(timeBefore) > Mathf.Floor(myItemTimeLeft)) {
                             mySoundManager.playSound(SoundManager.TYPE_EFFECT_COUNT_DOWN);
                         }
@@ -575,50 +576,50 @@ public class Game : MonoBehaviour {
     public void useItem(Item item) {
 
         switch (item.myType) {
-            case Item.TYPE_COIN:
+            case ItemManager.TYPE_MONEY:
                 myUser.addCoin(item.myPara1);
                 mySoundManager.playSound(SoundManager.TYPE_GET_COIN);
                 break;
-            case Item.TYPE_DIAMOND:
+            case ItemManager.TYPE_DIAMOND:
                 myUser.addCoin(item.myPara1);
                 mySoundManager.playSound(SoundManager.TYPE_GET_GEM);
                 break;
-            case Item.TYPE_HEART:
+            case ItemManager.TYPE_HEALTH:
                 addHP(item.myPara1);
                 mySoundManager.playSound(SoundManager.TYPE_GET_HEALTH);
                 break;
-            case Item.TYPE_TIMER:
+            case ItemManager.TYPE_TIME:
                 addTime(item.myPara1);
                 mySoundManager.playSound(SoundManager.TYPE_GET_TIME);
                 break;
-            case Item.TYPE_SPEED:
+            case ItemManager.TYPE_SPEED:
                 cancelItemEffect();
                 myMainChar.addShoeEffect(item.myPara1);
                 setSpeed(((float)item.myPara2) / 100, item.myPara1);
                 myItemType = item.myType;
                 mySoundManager.playEffectLoopSound(SoundManager.TYPE_SPEED);
                 break;
-            case Item.TYPE_INVINCIBLE:
+            case ItemManager.TYPE_INVINCIBLE:
                 cancelItemEffect();
                 myMainChar.addInvincibleEffect(item.myPara1);
                 myItemTimeLeft = item.myPara1;
                 myItemType = item.myType;
                 mySoundManager.playEffectLoopSound(SoundManager.TYPE_INVINCIBLE);
                 break;
-            case Item.TYPE_MAGNET:
+            case ItemManager.TYPE_COIN_MAGNET:
                 cancelItemEffect();
                 myMainChar.addMagnetEffect(item.myPara1);
                 myItemTimeLeft = item.myPara1;
                 myItemType = item.myType;
                 mySoundManager.playEffectLoopSound(SoundManager.TYPE_MAGNET);
                 break;
-            case Item.TYPE_COIN_BOMB:
+            case ItemManager.TYPE_COIN_BOMB:
                 myMainChar.addCoinBombEffect(item.mySubType);
                 turnObstacleToCoin(item);
                 clearObstacle(item);
                 mySoundManager.playSound(SoundManager.TYPE_USE_COIN_BOMB);
                 break;
-            case Item.TYPE_BOMB:
+            case ItemManager.TYPE_BOMB:
                 myMainChar.addBombEffect(item.mySubType);
                 clearObstacle(item);
                 mySoundManager.playSound(SoundManager.TYPE_USE_BOMB);
@@ -630,7 +631,7 @@ public class Game : MonoBehaviour {
 
     public void cancelItemEffect() {
         switch (myItemType) {
-            case Item.TYPE_SPEED:
+            case ItemManager.TYPE_SPEED:
                 setSpeed(1f, 0);
                 myMainChar.playNextAnimation(MainChar.ANIM_RUN_INDEX, MainChar.ANIM_SLIDE, 0.1f);
                 break;
@@ -657,7 +658,7 @@ public class Game : MonoBehaviour {
             }
 
             item.myCollided = true;
-            myItemManager.addItem(Item.TYPE_DIAMOND, bomb.mySubType, GlobalRes.getItemPara1(Item.TYPE_DIAMOND, bomb.mySubType), 0, 1, new Vector3(item.myGameObject.transform.position.x, item.myGameObject.transform.position.y, item.myGameObject.transform.position.z));
+            myItemManager.addItem(ItemManager.TYPE_DIAMOND, bomb.mySubType, GlobalRes.getItemPara1(ItemManager.TYPE_DIAMOND, bomb.mySubType), 0, 1, new Vector3(item.myGameObject.transform.position.x, item.myGameObject.transform.position.y, item.myGameObject.transform.position.z));
         }
     }
 
@@ -671,7 +672,7 @@ public class Game : MonoBehaviour {
             }
 
             item.myCollided = true;
-            if (item.myType == Item.TYPE_TRASH || item.myType == Item.TYPE_TRASH2 || item.myType == Item.TYPE_TRASH3 || item.myType == Item.TYPE_TOKEN) {
+            if (item.myType == ObstacleManager.TYPE_OBSTACLE_CHAIR || item.myType == ObstacleManager.TYPE_OBSTACLE_BIN || item.myType == ObstacleManager.TYPE_OBSTACLE_DRAWER || item.myType == ObstacleManager.TYPE_OBSTACLE_BOX) {
                 float force = GlobalRes.BOMB_FORCE;
                 Vector3 dir = new Vector3(item.myGameObject.transform.position.x - myMainChar.transform.position.x, 0, item.myGameObject.transform.position.z - myMainChar.transform.position.z);
                 dir.Normalize();
@@ -682,7 +683,7 @@ public class Game : MonoBehaviour {
                 item.myGameObject.rigidbody.isKinematic = false;
                 item.myGameObject.rigidbody.AddForceAtPosition(dir, item.myGameObject.transform.position + pos, ForceMode.Impulse);
                 item.startFade();
-            } else if (item.myType == Item.TYPE_CHAIR || item.myType == Item.TYPE_GARBAGE_CAN) {
+            } else if (item.myType == ObstacleManager.TYPE_OBSTACLE_GUY || item.myType == ObstacleManager.TYPE_OBSTACLE_LADY) {
                 item.getAnim();
                 if (item.myGameObject.transform.eulerAngles.y > 0 && (item.myGameObject.transform.eulerAngles.y < 180)) {
                     item.myAnim.Play(ObstacleManager.ANIM_FALL_FRONT);
