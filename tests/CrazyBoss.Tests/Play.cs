@@ -55,10 +55,51 @@ public class Play : IDisposable {
 		Host.runFrames(2);
 	}
 
-	protected void skipTutorial() {
-		if (game.myGameState == Game.STATE_TUTORIAL) {
-			Commands.tap("btnTutorialSkipStyle");
+	// a run past the tutorial and the countdown, with the given hearts, nothing near the runner
+	protected void startRun(string button, int hearts) {
+		launch();
+		startRun(button, hearts, false);
+	}
+
+	// the same, for a game already launched
+	protected void startRunAgain() { startRun("btnStartStyle", 2, false); }
+
+	private void startRun(string button, int hearts, bool unused) {
+		user.setFirstGame(false);
+		user.myMaxHP = hearts;
+		Commands.tap(450, 480);
+		Commands.tap(button);
+		if (button == "btnStartStyle") {
+			Commands.tap("btnStage1Style");
 		}
+		Commands.wait(4.7f);
+		clearAhead();
+	}
+
+	protected void clearAhead() {
+		while (game.myItemManager.myItemCount > 0) {
+			game.myItemManager.delItem(0);
+		}
+		while (game.myObstacleManager.myItemCount > 0) {
+			game.myObstacleManager.delItem(0);
+		}
+	}
+
+	protected Vector3 runnerAt(float ahead) {
+		Vector3 p = game.myMainChar.transform.position;
+		return new Vector3(p.x, 0, p.z + ahead);
+	}
+
+	protected void placeItem(int type, int subType, float ahead) {
+		game.myItemManager.addItem(type, subType, GlobalRes.getItemPara1(type, subType), GlobalRes.getItemPara2(type, subType), 1, runnerAt(ahead));
+	}
+
+	protected Item placeObstacle(int type, float ahead) {
+		ObstacleManager manager = game.myObstacleManager;
+		Item item = manager.getCachedItem(type - ObstacleManager.TYPE_OBSTACLE_START);
+		manager.putItemToArray(item);
+		item.myGameObject.transform.position = runnerAt(ahead);
+		return item;
 	}
 
 	protected bool reported(string line) { return Host.myReports.Contains(line); }
