@@ -12,7 +12,7 @@ public class Play : IDisposable {
 	protected string myPrefs = Path.Combine(Path.GetTempPath(), "crazyboss-" + Guid.NewGuid() + ".txt");
 
 	public Play() {
-		Environment.SetEnvironmentVariable("http_proxy", "http://localhost:" + closedPort());
+		Environment.SetEnvironmentVariable("http_proxy", "http://localhost:" + freePort());
 		GlobalRes.m_rand = new System.Random(7);
 	}
 
@@ -107,7 +107,7 @@ public class Play : IDisposable {
 
 	protected void clearReports() { Host.myReports.Clear(); }
 
-	private static int closedPort() {
+	protected static int freePort() {
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;
