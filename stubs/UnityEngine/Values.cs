@@ -14,7 +14,6 @@ public struct Vector3 {
 		this.z = z;
 	}
 
-	public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 	public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
 	public void Normalize() {
@@ -133,10 +132,10 @@ public static class Mathf {
 	public static float Clamp01(float f) { return f < 0 ? 0 : (f > 1 ? 1 : f); }
 }
 
-public enum Space { World, Self }
-public enum ForceMode { Force, Impulse }
-public enum TextureFormat { ARGB32, RGB24 }
-public enum RuntimePlatform { OSXEditor, IPhonePlayer, Android }
+public enum Space { World }
+public enum ForceMode { Impulse }
+public enum TextureFormat { ARGB32 }
+public enum RuntimePlatform { OSXEditor, Android }
 public enum SystemLanguage { English, Japanese }
 
 }

@@ -51,6 +51,17 @@ public class ServiceTests : Play {
 	}
 
 	[Fact]
+	public void withoutTheServerTheGameRunsOnWithNoAd() {
+		toMainMenu();
+		Assert.Equal(string.Empty, PlayerPrefs.GetString("KEY_SPALS_ID"));
+		Assert.False(game.myApplicationLogin.myImageLoad);
+		playAndQuit();
+		Assert.Equal(Game.MENU_STATE_MAIN_MENU, game.myMenuState);
+		Assert.False(drawn("Texture2D"));
+		Assert.DoesNotContain(Host.myReports, r => r.StartsWith("error"));
+	}
+
+	[Fact]
 	public void theBannerShowsOnTheMainGameAndEndMenusHidesOnTheOthersAndRefreshes() {
 		launch();
 		Assert.True(reported("banner created"));
