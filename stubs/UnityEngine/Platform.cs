@@ -1,5 +1,6 @@
 // Stand-in for Unity's platform services (Application, Time, Screen, Input, PlayerPrefs, Debug, Resources, WWW):
-// driven by the host; PlayerPrefs is a text file whose path the host sets; WWW is a real HTTP request.
+// driven by the host; PlayerPrefs is a text file whose path the host sets, written at Save and at quit; WWW is a
+// real HTTP request.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -105,10 +106,7 @@ public static class PlayerPrefs {
 		return values().TryGetValue(key, out v) ? v : defaultValue;
 	}
 
-	public static void SetString(string key, string value) {
-		values()[key] = value;
-		Save();
-	}
+	public static void SetString(string key, string value) { values()[key] = value; }
 
 	public static void Save() {
 		if (Host.myPrefsPath == null) {

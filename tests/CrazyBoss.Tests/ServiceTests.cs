@@ -22,6 +22,7 @@ public class ServiceTests : Play {
 			Assert.Equal(400, login.myImageTexture.width);
 			Assert.Equal(300, login.myImageTexture.height);
 
+			Host.sendApplicationQuit();
 			launch();
 			Host.runFrame();
 			login = game.myApplicationLogin;
