@@ -71,12 +71,7 @@ public struct Rect {
 	public float yMin { get { return y; } }
 	public float yMax { get { return y + height; } }
 
-	public void Set(float x, float y, float width, float height) {
-		this.x = x;
-		this.y = y;
-		this.width = width;
-		this.height = height;
-	}
+	public void Set(float x, float y, float width, float height) { this = new Rect(x, y, width, height); }
 
 	public bool Contains(Vector2 p) { return p.x >= xMin && p.x <= xMax && p.y >= yMin && p.y <= yMax; }
 	public override string ToString() { return string.Format("({0:0},{1:0} {2:0}x{3:0})", x, y, width, height); }
