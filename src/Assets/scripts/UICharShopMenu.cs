@@ -238,7 +238,7 @@ public class UICharShopMenu : MyGameObject
 			
 			styleMiddle = myGame.btnBodyPartArray[myCurrCharPartIndex];
 			
-			if (myCurrCharPartIndex < GlobalRes.MAIN_CHAR_HEAD_ITEM_COUNT)
+			if (myCurrCharPartIndex < GlobalRes.MAIN_CHAR_COUNT)
 				styleRight = myGame.btnBodyPartArray[myCurrCharPartIndex+1];
 			
 			if (drawOneCharPart(styleLeft, styleMiddle, styleRight) == 1)
