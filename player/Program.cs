@@ -1,5 +1,6 @@
 // The start: loads level 0 and runs the typed commands, printing what the game reports as it happens.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using UnityEngine;
@@ -92,8 +93,30 @@ public static class Commands {
 		foreach (Drawn d in Host.myDrawn) {
 			sb.Append(d).Append('\n');
 		}
+		GameObject go = GameObject.Find("Game");
+		Game g = go ? go.GetComponent<Game>() : null;
+		if (Application.loadedLevel == 1 && g && g.myMainChar) {
+			float z = g.myMainChar.transform.position.z;
+			List<Item> ahead = new List<Item>();
+			foreach (ObjectBaseManager manager in new ObjectBaseManager[] { g.myObstacleManager, g.myItemManager }) {
+				for (int i = 0; i < manager.myItemCount; i++) {
+					Item item = manager.myItemArray[i];
+					float dz = item.myGameObject.transform.position.z - z;
+					if (!item.myCollided && dz >= 0 && dz <= 20) {
+						ahead.Add(item);
+					}
+				}
+			}
+			ahead.Sort((a, b) => a.myGameObject.transform.position.z.CompareTo(b.myGameObject.transform.position.z));
+			foreach (Item item in ahead) {
+				Vector3 p = item.myGameObject.transform.position;
+				sb.Append(string.Format(CultureInfo.InvariantCulture, "ahead {0:0.0} {1} {2}\n", p.z - z, lane(p.x), item.myGameObject.name));
+			}
+		}
 		return sb.ToString();
 	}
+
+	static string lane(float x) { return x < -0.2f ? "left" : (x > 0.2f ? "right" : "center"); }
 
 	public static string state() {
 		GameObject go = GameObject.Find("Game");
@@ -104,8 +127,7 @@ public static class Commands {
 		string runner = "runner none";
 		if (g.myMainChar) {
 			Vector3 p = g.myMainChar.transform.position;
-			string lane = p.x < -0.2f ? "left" : (p.x > 0.2f ? "right" : "center");
-			runner = string.Format(CultureInfo.InvariantCulture, "z {0:0.0} y {1:0.00} lane {2} anim {3}", p.z, p.y, lane, g.myMainChar.myCurrAnim);
+			runner = string.Format(CultureInfo.InvariantCulture, "z {0:0.0} y {1:0.00} lane {2} anim {3}", p.z, p.y, lane(p.x), g.myMainChar.myCurrAnim);
 		}
 		return string.Format(CultureInfo.InvariantCulture, "level {0} menu {1} state {2} mode {3} number {4} hp {5}/{6} coins {7} time {8:0.0} distance {9} {10}",
 			Application.loadedLevel, g.myMenuState, g.myGameState, g.myGameMode, g.myLevel, g.myHP, g.myUser.myMaxHP, g.myUser.myCoin, g.myTimeLeft,
