@@ -375,7 +375,7 @@ public class MainChar : MyGameObject
 		Vector3 point2 = new Vector3(transform.position.x, 0, transform.position.z + 1.5f);
 		Vector3 point3 = new Vector3(transform.position.x, 0, transform.position.z);
 		
-		for (int i = myGame.myItemManager.myItemCount; i >= 0; i--)
+		for (int i = myGame.myItemManager.myItemCount - 1; i >= 0; i--)
 		{
 			Item tmp = (Item)myGame.myItemManager.myItemArray[i];
 			if (tmp == null)

@@ -154,7 +154,7 @@ public class UIMainGame : MyGameObject
 			if( myGame.myResumeCount > 0 )
 				return;
 
-			if( Input.GetMouseButtonUp(0) )
+			if( Input.GetMouseButtonUp(0) && Event.current.type == EventType.Repaint )
 			{
 				if( Input.mousePosition.x > Screen.width/2 )
 				{

@@ -1,5 +1,6 @@
 // Stand-in for Unity's immediate GUI: nothing is drawn; each call is recorded for the host, and Button answers
 // the host's clicks (press and release both inside its rect, the first button of the frame takes the click).
+// OnGUI runs once a frame, as the frame's repaint: Event.current is always a Repaint event.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -13,6 +14,13 @@ public class Drawn {
 	public override string ToString() {
 		return myKind + " " + myName + " " + myRect + (string.IsNullOrEmpty(myText) ? string.Empty : " \"" + myText + "\"");
 	}
+}
+
+public enum EventType { Repaint }
+
+public class Event {
+	public static Event current = new Event();
+	public EventType type = EventType.Repaint;
 }
 
 public static class GUI {

@@ -20,6 +20,12 @@ public class GameplayTests : Play {
 		Assert.True(game.myObstacleManager.myItemCount + game.myItemManager.myItemCount > 0);
 		Assert.Equal(z - GlobalRes.CAMERA_BEHIND, GameObject.Find("Main Camera").transform.position.z, 2);
 		Assert.True(drawn("imageTimeWindow") && drawn("imageHeart") && drawn("imageTime") && drawn("imageDistanceBar"));
+
+		DecorationManager right = game.myRightDecorationManager;
+		float shift = game.myCurrShiftLineDistance = right.myNextZ;
+		Commands.wait(2);
+		Assert.Equal(30, right.myItemCount + right.myCachedCountArray[0] + right.myCachedCountArray[1] + right.myCachedCountArray[2] + right.myCachedCountArray[3]);
+		Assert.Contains(right.myItemArray, item => item != null && Mathf.Abs(item.myGameObject.transform.position.z - shift - 2) < 0.01f);
 	}
 
 	[Fact]
@@ -187,6 +193,7 @@ public class GameplayTests : Play {
 		Commands.wait(3.5f);
 		Commands.tap("btnGameOverShopStyle");
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Single(Host.myScene.FindAll(go => go.name == "StoreKitManager"));
 		Host.runFrames(2);
 		Assert.Equal(Game.MENU_STATE_ITEM_SHOP_MENU, game.myMenuState);
 		Assert.True(drawn("imageShopTitle"));

@@ -68,7 +68,9 @@ public class DecorationManager:ObjectBaseManager {
 				}
 				if(myGame.myCurrShiftLineDistance>0){
 					if(Mathf.Abs(nextZcal-myGame.myCurrShiftLineDistance)<1){
+						addCachedItem(item,decoIndex2);
 						myNextZ+=2;
+						nextZcal=myNextZ;
 						break;
 					}
 				}

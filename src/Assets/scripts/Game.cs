@@ -433,7 +433,7 @@ public class Game : MonoBehaviour {
         if (myItemTimeLeft > 0) {
             float timeBefore = myItemTimeLeft;
             myItemTimeLeft -= Time.deltaTime;
-            if (myItemTimeLeft < 0) {
+            if (myItemTimeLeft <= 0) {
                 myItemTimeLeft = 0;
                 cancelItemEffect();
                 myItemType = 0;

@@ -53,9 +53,12 @@ public class s_bootstrap : MonoBehaviour {
 			obj2.init();
 		}
 
-		GameObject objStoreKitManager = (GameObject)Instantiate(prefabStoreKitManager);
-		objStoreKitManager.name = "StoreKitManager";
-		DontDestroyOnLoad(objStoreKitManager);
+		target = GameObject.Find("StoreKitManager");
+		if(target == null){
+			GameObject objStoreKitManager = (GameObject)Instantiate(prefabStoreKitManager);
+			objStoreKitManager.name = "StoreKitManager";
+			DontDestroyOnLoad(objStoreKitManager);
+		}
 		
 		
 		target = GameObject.Find("Game");
