@@ -1,4 +1,5 @@
 // Jobs 4 to 9 and 19: a run, items and power-ups, obstacles, level clear, game over, survival, sound.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +25,7 @@ public class GameplayTests : Play {
 		DecorationManager right = game.myRightDecorationManager;
 		float shift = game.myCurrShiftLineDistance = right.myNextZ;
 		Commands.wait(2);
-		Assert.Equal(30, right.myItemCount + right.myCachedCountArray[0] + right.myCachedCountArray[1] + right.myCachedCountArray[2] + right.myCachedCountArray[3]);
+		Assert.Equal(30, right.myItemCount + right.myCachedCountArray.Sum());
 		Assert.Contains(right.myItemArray, item => item != null && Mathf.Abs(item.myGameObject.transform.position.z - shift - 2) < 0.01f);
 	}
 
