@@ -419,9 +419,9 @@ public class MainChar : MyGameObject
 
 			if (myNextAnimIndex == 2)
 			{
-				playNextAnimation(3, ANIM_SLIDE, GlobalRes.ANIM_SWAP_DURATION);
+				playNextAnimation(ANIM_RUN_INDEX, ANIM_SLIDE, GlobalRes.ANIM_SWAP_DURATION);
 			}
-			else if (myNextAnimIndex == 3)
+			else if (myNextAnimIndex == ANIM_RUN_INDEX)
 			{
 				playNextAnimation(2, ANIM_PUSH, GlobalRes.ANIM_SWAP_DURATION);
 			}
@@ -452,14 +452,14 @@ public class MainChar : MyGameObject
 			return;
 		}
 		
-		if (myGame.myItemType != 6)
+		if (myGame.myItemType != ItemManager.TYPE_COIN_MAGNET)
 		{
 			for (int i = 0; i < myGame.myItemManager.myItemCount ; i++)
 			{
 				Item tmp = myGame.myItemManager.myItemArray[i];
 				
 				//Ignore.
-				if (tmp.myType != 1)
+				if (tmp.myType != ItemManager.TYPE_MONEY)
 				{
 					continue;
 				}
@@ -497,7 +497,7 @@ public class MainChar : MyGameObject
 				Item tmp = myGame.myItemManager.myItemArray[i];
 				
 				//Ignore.
-				if (tmp.myType != 1)
+				if (tmp.myType != ItemManager.TYPE_MONEY)
 				{
 					continue;
 				}
@@ -704,13 +704,13 @@ public class MainChar : MyGameObject
 
 		myVelocityY = GlobalRes.JUMP_SPEED;
 		
-		if (myGame.myItemType == 4)
+		if (myGame.myItemType == ItemManager.TYPE_SPEED)
 		{
 			playNextAnimation(5, ANIM_RUSH, 0.5f); //play rush.
 		}
 		else
 		{
-			playNextAnimation(3, ANIM_SLIDE, 0.5f); //play slide.
+			playNextAnimation(ANIM_RUN_INDEX, ANIM_SLIDE, 0.5f); //play slide.
 		}
 
 		myAnim.Stop();
@@ -881,7 +881,7 @@ public class MainChar : MyGameObject
 			myGame.useItem(myGame.myItemManager.myItemArray[itemIndex]);
 			myGame.myItemManager.delItem(itemIndex);
 
-			if (myGame.myItemType == 4)
+			if (myGame.myItemType == ItemManager.TYPE_SPEED)
 			{
 				if (myCurrAnim == ANIM_JUMP)
 				{
@@ -894,14 +894,14 @@ public class MainChar : MyGameObject
 					playAnim(ANIM_RUSH);
 				}
 			}
-			else if (lastServerType == 4)
+			else if (lastServerType == ItemManager.TYPE_SPEED)
 			{
 				playAnim(ANIM_PUSH);
 			}
 		}
 		else if (obsIndex != -1)
 		{
-			if (myGame.myItemType == 5 || myHitInvincibleTime > 0)
+			if (myGame.myItemType == ItemManager.TYPE_INVINCIBLE || myHitInvincibleTime > 0)
 			{
 				myVelocityZ /= 2.0f;
 			}
@@ -929,13 +929,13 @@ public class MainChar : MyGameObject
 			}
 			
 			Item tmp = myGame.myObstacleManager.myItemArray[obsIndex];
-			if (tmp.myType == 102
-			|| tmp.myType == 104
-			|| tmp.myType == 103
-			|| tmp.myType == 101)
+			if (tmp.myType == ObstacleManager.TYPE_OBSTACLE_BIN
+			|| tmp.myType == ObstacleManager.TYPE_OBSTACLE_BOX
+			|| tmp.myType == ObstacleManager.TYPE_OBSTACLE_DRAWER
+			|| tmp.myType == ObstacleManager.TYPE_OBSTACLE_CHAIR)
 			{
 				float fV = GlobalRes.HIT_FORCE;
-				if (myGame.myItemType == 5)
+				if (myGame.myItemType == ItemManager.TYPE_INVINCIBLE)
 				{
 					fV = GlobalRes.HIT_INVINCIBLE_FORCE;
 				}
@@ -945,8 +945,8 @@ public class MainChar : MyGameObject
 
 				tmp.startFade();
 			}
-			else if (tmp.myType == 106
-			|| tmp.myType == 105)
+			else if (tmp.myType == ObstacleManager.TYPE_OBSTACLE_LADY
+			|| tmp.myType == ObstacleManager.TYPE_OBSTACLE_GUY)
 			{
 				//Fall damage.
 				tmp.getAnim();
@@ -968,11 +968,11 @@ public class MainChar : MyGameObject
 				}
 				tmp.startFade();
 				
-				if (tmp.myType == 106)
+				if (tmp.myType == ObstacleManager.TYPE_OBSTACLE_LADY)
 				{
 					myGame.mySoundManager.playSound(SoundManager.TYPE_HIT_FEMALE);
 				}
-				if (tmp.myType == 105)
+				if (tmp.myType == ObstacleManager.TYPE_OBSTACLE_GUY)
 				{
 					myGame.mySoundManager.playSound(SoundManager.TYPE_HIT_MALE);
 				}

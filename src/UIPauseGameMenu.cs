@@ -100,7 +100,7 @@ public class UIPauseGameMenu : MyGameObject
 
 	private void drawSound()
 	{
-		if( myGame.myUser.mySound == 1 )
+		if( myGame.myUser.mySound == GameRes.SOUND_ON )
 		{
 			if( GUI.Button(GlobalRes.scaleByPhone(new Rect(106,426,426,96)),string.Empty,myGame.btnOnStyle) )
 			{
@@ -113,7 +113,7 @@ public class UIPauseGameMenu : MyGameObject
 		{
 			if( GUI.Button(GlobalRes.scaleByPhone(new Rect(106,426,426,96)),string.Empty,myGame.btnOffStyle) )
 			{
-				myGame.myUser.setSound(1);
+				myGame.myUser.setSound(GameRes.SOUND_ON);
 				myGame.myUser.saveData();
 			}
 		}

@@ -431,7 +431,7 @@ public class ItemManager : ObjectBaseManager
 	
 	public int randomItemType()
 	{
-		int chance = 1 + GlobalRes.m_rand.Next() % TYPE_MAX_HP;
+		int chance = 1 + GlobalRes.m_rand.Next() % 100;
 		
 		int type = 0;
 		

@@ -91,7 +91,7 @@ public class SoundManager : MyGameObject {
 	}
 	
 	public void playSound(int type){
-		if(myGame.myUser.mySound != 1){
+		if(myGame.myUser.mySound != GameRes.SOUND_ON){
 			return;
 		}
 		AudioSource ad = myAudioArray[myAudioIndex];
@@ -149,7 +149,7 @@ public class SoundManager : MyGameObject {
 	}
 	
 	public void playEffectLoopSound(int type){
-		if(myGame.myUser.mySound != 1){
+		if(myGame.myUser.mySound != GameRes.SOUND_ON){
 			return;
 		}
 		if(type == TYPE_SPEED){
@@ -170,7 +170,7 @@ public class SoundManager : MyGameObject {
 	}
 	
 	public void playTitleMusic(){
-		if(myGame.myUser.mySound != 1){
+		if(myGame.myUser.mySound != GameRes.SOUND_ON){
 			return;
 		}
 		if(audio.isPlaying){
@@ -186,7 +186,7 @@ public class SoundManager : MyGameObject {
 	}
 	
 	public void playGameMusic(){
-		if(myGame.myUser.mySound != 1){
+		if(myGame.myUser.mySound != GameRes.SOUND_ON){
 			return;
 		}
 		if(audio.isPlaying){
@@ -212,7 +212,7 @@ public class SoundManager : MyGameObject {
 	}
 	
 	public void resumeMusic(){
-		if(myGame.myUser.mySound != 1){
+		if(myGame.myUser.mySound != GameRes.SOUND_ON){
 			return;
 		}
 		audio.Play();

@@ -25,13 +25,13 @@ public class UIItemShopMenu : MyGameObject {
         
         GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(127, 32, 386, 78)), myGame.imageShopTitle);
         if (myItemType==-1) {
-            drawItem(100, 0, 222, myGame.btnHeart01Style, myGame.btnHeart02Style, myGame.btnHeart03Style, myGame.imageHeart01, myGame.imageHeart02, myGame.imageHeart03, GlobalRes.itemUpgradeCost(100,myGame.myUser.myMaxHP), myGame.myUser.myMaxHP-1);
-            drawItem(4, 210, 222, myGame.btnShoe01Style, myGame.btnShoe02Style, myGame.btnShoe03Style, myGame.imageShoe01, myGame.imageShoe02, myGame.imageShoe03, GlobalRes.itemUpgradeCost(4,myGame.myUser.getItemLevel(4)+1), myGame.myUser.getItemLevel(4));
-            drawItem(6, 420, 222, myGame.btnMag01Style, myGame.btnMag02Style, myGame.btnMag03Style, myGame.imageMag01, myGame.imageMag02, myGame.imageMag03, GlobalRes.itemUpgradeCost(6,myGame.myUser.getItemLevel(6)+1), myGame.myUser.getItemLevel(6));
+            drawItem(ItemManager.TYPE_MAX_HP, 0, 222, myGame.btnHeart01Style, myGame.btnHeart02Style, myGame.btnHeart03Style, myGame.imageHeart01, myGame.imageHeart02, myGame.imageHeart03, GlobalRes.itemUpgradeCost(ItemManager.TYPE_MAX_HP,myGame.myUser.myMaxHP), myGame.myUser.myMaxHP-1);
+            drawItem(ItemManager.TYPE_SPEED, 210, 222, myGame.btnShoe01Style, myGame.btnShoe02Style, myGame.btnShoe03Style, myGame.imageShoe01, myGame.imageShoe02, myGame.imageShoe03, GlobalRes.itemUpgradeCost(ItemManager.TYPE_SPEED,myGame.myUser.getItemLevel(ItemManager.TYPE_SPEED)+1), myGame.myUser.getItemLevel(ItemManager.TYPE_SPEED));
+            drawItem(ItemManager.TYPE_COIN_MAGNET, 420, 222, myGame.btnMag01Style, myGame.btnMag02Style, myGame.btnMag03Style, myGame.imageMag01, myGame.imageMag02, myGame.imageMag03, GlobalRes.itemUpgradeCost(ItemManager.TYPE_COIN_MAGNET,myGame.myUser.getItemLevel(ItemManager.TYPE_COIN_MAGNET)+1), myGame.myUser.getItemLevel(ItemManager.TYPE_COIN_MAGNET));
 
-            drawItem(5, 0, 424, myGame.btnHat01Style, myGame.btnHat02Style, myGame.btnHat03Style, myGame.imageHat01, myGame.imageHat02, myGame.imageHat03, GlobalRes.itemUpgradeCost(5,myGame.myUser.getItemLevel(5)+1), myGame.myUser.getItemLevel(5));
-            drawItem(8, 210, 424, myGame.btnBomb01Style, myGame.btnBomb02Style, myGame.btnBomb03Style, myGame.imageBomb01, myGame.imageBomb02, myGame.imageBomb03, GlobalRes.itemUpgradeCost(8,myGame.myUser.getItemLevel(8)+1), myGame.myUser.getItemLevel(8));
-            drawItem(7, 420, 424, myGame.btnMB01Style, myGame.btnMB02Style, myGame.btnMB03Style, myGame.imageMB01, myGame.imageMB02, myGame.imageMB03, GlobalRes.itemUpgradeCost(7,myGame.myUser.getItemLevel(7)+1), myGame.myUser.getItemLevel(7));
+            drawItem(ItemManager.TYPE_INVINCIBLE, 0, 424, myGame.btnHat01Style, myGame.btnHat02Style, myGame.btnHat03Style, myGame.imageHat01, myGame.imageHat02, myGame.imageHat03, GlobalRes.itemUpgradeCost(ItemManager.TYPE_INVINCIBLE,myGame.myUser.getItemLevel(ItemManager.TYPE_INVINCIBLE)+1), myGame.myUser.getItemLevel(ItemManager.TYPE_INVINCIBLE));
+            drawItem(ItemManager.TYPE_BOMB, 210, 424, myGame.btnBomb01Style, myGame.btnBomb02Style, myGame.btnBomb03Style, myGame.imageBomb01, myGame.imageBomb02, myGame.imageBomb03, GlobalRes.itemUpgradeCost(ItemManager.TYPE_BOMB,myGame.myUser.getItemLevel(ItemManager.TYPE_BOMB)+1), myGame.myUser.getItemLevel(ItemManager.TYPE_BOMB));
+            drawItem(ItemManager.TYPE_COIN_BOMB, 420, 424, myGame.btnMB01Style, myGame.btnMB02Style, myGame.btnMB03Style, myGame.imageMB01, myGame.imageMB02, myGame.imageMB03, GlobalRes.itemUpgradeCost(ItemManager.TYPE_COIN_BOMB,myGame.myUser.getItemLevel(ItemManager.TYPE_COIN_BOMB)+1), myGame.myUser.getItemLevel(ItemManager.TYPE_COIN_BOMB));
         }
 
         drawItemDesc(myItemType);
@@ -52,7 +52,7 @@ public class UIItemShopMenu : MyGameObject {
 
         if (myItemType!=-1) {
             int itemLevel = 0;
-            if (myItemType==100) {
+            if (myItemType==ItemManager.TYPE_MAX_HP) {
                 itemLevel = myGame.myUser.myMaxHP-1;
             } else {
                 itemLevel = myGame.myUser.getItemLevel(myItemType);
@@ -60,7 +60,7 @@ public class UIItemShopMenu : MyGameObject {
             
             if (itemLevel<GlobalRes.ITEM_MAX_LEVEL) {
                 if (GUI.Button(GlobalRes.scaleByPhone(new Rect(110, 540, 420, 90)), string.Empty, myGame.btnUpgradeStyle)) {// UPGRADE
-                    if (myItemType==100) {
+                    if (myItemType==ItemManager.TYPE_MAX_HP) {
                         if (myGame.myUser.incMaxHP()) {
                             myGame.mySoundManager.playSound(SoundManager.TYPE_UPGRADE);
                             myItemType=-1;
@@ -68,7 +68,7 @@ public class UIItemShopMenu : MyGameObject {
                             myGame.mySoundManager.playSound(SoundManager.TYPE_BUTTON);
                         }
                     } else if (myItemType!=-1) {
-                        if (myGame.myUser.buyItem(myItemType-4)) {
+                        if (myGame.myUser.buyItem(myItemType-ItemManager.TYPE_START_INDEX)) {
                             myGame.mySoundManager.playSound(SoundManager.TYPE_UPGRADE);
                             myItemType=-1;
                         } else {
@@ -85,7 +85,7 @@ public class UIItemShopMenu : MyGameObject {
             return;
         }
         int itemLevel=0;
-        if (itemType==100) {
+        if (itemType==ItemManager.TYPE_MAX_HP) {
             itemLevel = myGame.myUser.myMaxHP-1;
         } else {
             itemLevel = myGame.myUser.getItemLevel(itemType);
@@ -94,7 +94,7 @@ public class UIItemShopMenu : MyGameObject {
             itemLevel=GlobalRes.ITEM_MAX_LEVEL;
         }
         GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(36, 210, 568, 458)), myGame.imageShopBorder);
-        if (itemType==100) {
+        if (itemType==ItemManager.TYPE_MAX_HP) {
             GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(136, 370, 368, 40)), myGame.imageHeartName);
             if (itemLevel<=1) {
                 GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(240, 210, 160, 160)), myGame.imageHeart01);
@@ -105,7 +105,7 @@ public class UIItemShopMenu : MyGameObject {
             }
 
             GUI.Label(GlobalRes.scaleByPhone(new Rect(60, 340, 520, 200)), LocalizationManager.getItemDesc(itemType, itemLevel), myGame.textGUIStyle);
-        } else if (itemType==4) {
+        } else if (itemType==ItemManager.TYPE_SPEED) {
             GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(136, 370, 368, 40)), myGame.imageShoeName);
             if (itemLevel<=1) {
                 GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(120, 210, 160, 160)), myGame.imageShoe01);
@@ -120,7 +120,7 @@ public class UIItemShopMenu : MyGameObject {
             }
 
             GUI.Label(GlobalRes.scaleByPhone(new Rect(60, 340, 520, 200)), LocalizationManager.getItemDesc(itemType, itemLevel), myGame.textGUIStyle);
-        } else if (itemType==6) {
+        } else if (itemType==ItemManager.TYPE_COIN_MAGNET) {
             GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(136, 370, 368, 40)), myGame.imageMagName);
             if (itemLevel<=1) {
                 GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(120, 210, 160, 160)), myGame.imageMag01);
@@ -135,7 +135,7 @@ public class UIItemShopMenu : MyGameObject {
             }
             
             GUI.Label(GlobalRes.scaleByPhone(new Rect(60, 340, 520, 200)), LocalizationManager.getItemDesc(itemType, itemLevel), myGame.textGUIStyle);
-        } else if (itemType==5) {
+        } else if (itemType==ItemManager.TYPE_INVINCIBLE) {
             GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(136, 370, 368, 40)), myGame.imageHatName);
             if (itemLevel==0) {
                 GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(240, 210, 160, 160)), myGame.imageHat01);
@@ -152,7 +152,7 @@ public class UIItemShopMenu : MyGameObject {
             }
 
             GUI.Label(GlobalRes.scaleByPhone(new Rect(60, 340, 520, 200)), LocalizationManager.getItemDesc(itemType, itemLevel), myGame.textGUIStyle);
-        } else if (itemType==8) {
+        } else if (itemType==ItemManager.TYPE_BOMB) {
             GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(136, 370, 368, 40)), myGame.imageBombName);            
             if (itemLevel==0) {
                 GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(240, 210, 160, 160)), myGame.imageBomb01);
@@ -169,7 +169,7 @@ public class UIItemShopMenu : MyGameObject {
             }
             
             GUI.Label(GlobalRes.scaleByPhone(new Rect(60, 340, 520, 200)), LocalizationManager.getItemDesc(itemType, itemLevel), myGame.textGUIStyle);
-        } else if (itemType==7) {
+        } else if (itemType==ItemManager.TYPE_COIN_BOMB) {
             GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(136, 370, 368, 40)), myGame.imageMBName);
             if (itemLevel==0) {
                 GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(240, 210, 160, 160)), myGame.imageMB01);

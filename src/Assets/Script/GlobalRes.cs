@@ -257,7 +257,7 @@ public class GlobalRes
 	{
 		switch(type)
 		{
-		case 1:
+		case ItemManager.TYPE_MONEY:
 			switch(subType)
 			{
 			case 1: return 1;
@@ -265,7 +265,7 @@ public class GlobalRes
 			case 3: return 10;
 			}
 			break;
-		case 2:
+		case ItemManager.TYPE_HEALTH:
 			switch(subType)
 			{
 			case 1: return 1;
@@ -273,7 +273,7 @@ public class GlobalRes
 			case 3: return 3;
 			}
 			break;
-		case 3:
+		case ItemManager.TYPE_TIME:
 			switch(subType)
 			{
 			case 1: return 1;
@@ -282,7 +282,7 @@ public class GlobalRes
 			}
 			break;
 			
-		case 4:
+		case ItemManager.TYPE_SPEED:
 			switch(subType)
 			{
 			case 1: return 5;
@@ -290,7 +290,7 @@ public class GlobalRes
 			case 3: return 15;
 			}
 			break;
-		case 5:
+		case ItemManager.TYPE_INVINCIBLE:
 			switch(subType)
 			{
 			case 1: return 5;
@@ -298,7 +298,7 @@ public class GlobalRes
 			case 3: return 15;
 			}
 			break;
-		case 6:
+		case ItemManager.TYPE_COIN_MAGNET:
 			switch(subType)
 			{
 			case 1: return 5;
@@ -306,7 +306,7 @@ public class GlobalRes
 			case 3: return 15;
 			}
 			break;
-		case 7:
+		case ItemManager.TYPE_COIN_BOMB:
 			switch(subType)
 			{
 			case 1: return 5;
@@ -314,7 +314,7 @@ public class GlobalRes
 			case 3: return 15;
 			}
 			break;
-		case 8:
+		case ItemManager.TYPE_BOMB:
 			switch(subType)
 			{
 			case 1: return 5;
@@ -322,7 +322,7 @@ public class GlobalRes
 			case 3: return 15;
 			}
 			break;
-		case 9:
+		case ItemManager.TYPE_DIAMOND:
 			switch(subType)
 			{
 			case 1: return 20;
@@ -338,13 +338,13 @@ public class GlobalRes
 	{
 		switch(type)
 		{
-		case 1:
+		case ItemManager.TYPE_MONEY:
 			return 0;
-		case 2:
+		case ItemManager.TYPE_HEALTH:
 			return 0;
-		case 3:
+		case ItemManager.TYPE_TIME:
 			return 0;
-		case 4:
+		case ItemManager.TYPE_SPEED:
 			switch(subType)
 			{
 			case 1: return 125;
@@ -353,15 +353,15 @@ public class GlobalRes
 			}
 			break;
 			
-		case 5:
+		case ItemManager.TYPE_INVINCIBLE:
 			return 0;
-		case 6:
+		case ItemManager.TYPE_COIN_MAGNET:
 			return 0;
-		case 7:
+		case ItemManager.TYPE_COIN_BOMB:
 			return 0;
-		case 8:
+		case ItemManager.TYPE_BOMB:
 			return 0;
-		case 9:
+		case ItemManager.TYPE_DIAMOND:
 			return 0;
 		}
 		return 0;
@@ -386,7 +386,7 @@ public class GlobalRes
 	
 	static public int itemUpgradeCost(int type, int level)
 	{
-		if(type == 100)
+		if(type == ItemManager.TYPE_MAX_HP)
 		{
 			if(level == 1)
 			{
@@ -401,7 +401,7 @@ public class GlobalRes
 				return 20000;
 			}
 		}
-		else if(type == 4)
+		else if(type == ItemManager.TYPE_SPEED)
 		{
 			if(level == 1)
 			{
@@ -416,7 +416,7 @@ public class GlobalRes
 				return 3000;
 			}
 		}
-		else if(type == 6)
+		else if(type == ItemManager.TYPE_COIN_MAGNET)
 		{
 			if(level == 1)
 			{
@@ -431,7 +431,7 @@ public class GlobalRes
 				return 5000;
 			}
 		}
-		else if(type == 5)
+		else if(type == ItemManager.TYPE_INVINCIBLE)
 		{
 			if(level == 1)
 			{
@@ -446,7 +446,7 @@ public class GlobalRes
 				return 5000;
 			}
 		}
-		else if(type == 8)
+		else if(type == ItemManager.TYPE_BOMB)
 		{
 			if(level == 1)
 			{
@@ -461,7 +461,7 @@ public class GlobalRes
 				return 5000;
 			}
 		}
-		else if(type == 7)
+		else if(type == ItemManager.TYPE_COIN_BOMB)
 		{
 			if(level == 1)
 			{

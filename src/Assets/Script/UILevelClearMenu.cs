@@ -34,7 +34,7 @@ public class UILevelClearMenu : MyGameObject {
 			   && GUI.Button(GlobalRes.scaleByPhone(new Rect(56, 540, 528, 88)), "", myGame.btnNextStageStyle)) {
 				enabled = false;
 				myGame.nextLevel();
-				myGame.setMenuState(0);
+				myGame.setMenuState(Game.MENU_STATE_NONE);
 				myGame.myUser.saveData();
 				myGame.mySoundManager.playSound(SoundManager.TYPE_BUTTON);
 				
@@ -49,7 +49,7 @@ public class UILevelClearMenu : MyGameObject {
 			if(GUI.Button(GlobalRes.scaleByPhone(new Rect(84, 720, 116, 116)), "", myGame.btnRetry)) {
 				enabled = false;
 				myGame.retryGame();
-				myGame.setMenuState(0);
+				myGame.setMenuState(Game.MENU_STATE_NONE);
 				myGame.myUser.saveData();
 				myGame.mySoundManager.playSound(SoundManager.TYPE_BUTTON);
 				

@@ -532,7 +532,7 @@ public class Game : MonoBehaviour {
             myMenuState == MENU_STATE_LEVEL_COMPLETED_MENU || 
             myMenuState == MENU_STATE_GAMEOVER_MENU || 
             myMenuState == MENU_STATE_PAUSE_MENU ||
-			myMenuState == 0) {
+			myMenuState == MENU_STATE_NONE) {
             AdvertisementManager.showAds();
         } else {
             AdvertisementManager.hideAds();
@@ -896,7 +896,7 @@ public class Game : MonoBehaviour {
 
     public void endTutorial() {
         myGameState = STATE_COUNT_DOWN;
-        setMenuState(0);
+        setMenuState(MENU_STATE_NONE);
         myUser.setFirstGame(false);
         myUser.saveData();
 

@@ -37,7 +37,7 @@ public class UIGameOver : MyGameObject
 		if(GUI.Button(GlobalRes.scaleByPhone(new Rect(262,720,116,116)),string.Empty, myGame.btnRetry))
 		{
 			enabled = false;
-			myGame.setMenuState(0);
+			myGame.setMenuState(Game.MENU_STATE_NONE);
 			
 			myGame.retryGame();
 			myGame.mySoundManager.playSound(SoundManager.TYPE_BUTTON);

@@ -66,7 +66,7 @@ public class User : MonoBehaviour {
 		mySound = PlayerPrefs.GetInt("KEY_SOUND");
 		myTotalDistance = PlayerPrefs.GetInt("KEY_TOTAL_DISTANCE");
 
-		if (mySound==0) mySound = 1;
+		if (mySound==0) mySound = GameRes.SOUND_ON;
 
 		int isPlayed = PlayerPrefs.GetInt("KEY_PLAYED");
 		if (isPlayed == 1) {
@@ -210,7 +210,7 @@ public class User : MonoBehaviour {
 		//itemIndex= 0, 1, 2
 		int level = myItemLevel[itemIndex];
 		if (level == GlobalRes.ITEM_MAX_LEVEL) return true;
-		int cost = GlobalRes.itemUpgradeCost(itemIndex+4, level+1);
+		int cost = GlobalRes.itemUpgradeCost(itemIndex+ItemManager.TYPE_START_INDEX, level+1);
 		if (myCoin < cost) return false;
 		addCoin(-cost);
 		myItemLevel[itemIndex]++;
@@ -221,7 +221,7 @@ public class User : MonoBehaviour {
 
 	public bool incMaxHP() {
 		if (myMaxHP == GlobalRes.MAX_HP) return true;
-		int cost = GlobalRes.itemUpgradeCost(100, myMaxHP);
+		int cost = GlobalRes.itemUpgradeCost(ItemManager.TYPE_MAX_HP, myMaxHP);
 		if (myCoin < cost) return false;
 		addCoin(-cost);
 		myMaxHP++;
@@ -288,7 +288,7 @@ public class User : MonoBehaviour {
 	}
 
 	public int getItemLevel(int type) {
-		return myItemLevel[type-4];
+		return myItemLevel[type-ItemManager.TYPE_START_INDEX];
 	}
 
 
