@@ -108,7 +108,7 @@ public class MainChar : MyGameObject
 	{
 		GameObject attachTo = (GameObject)tmp;
 
-		Transform findBone = findTranformInChild(transform, boneName);
+		Transform findBone = findTransformInChild(transform, boneName);
 		if (findBone == null)
 		{
 			return;
@@ -120,7 +120,7 @@ public class MainChar : MyGameObject
 		attachTo.transform.localRotation = Quaternion.identity;
 	}
 
-	private Transform findTranformInChild(Transform trans, string boneName)
+	private Transform findTransformInChild(Transform trans, string boneName)
 	{
 		foreach (Transform child in trans)
 		{
@@ -128,7 +128,7 @@ public class MainChar : MyGameObject
 			{
 				return child;
 			}
-			Transform bone = findTranformInChild(child, boneName);
+			Transform bone = findTransformInChild(child, boneName);
 			if (bone != null)
 			{
 				return bone;
@@ -877,7 +877,7 @@ public class MainChar : MyGameObject
 
 		if (itemIndex != -1)
 		{
-			int lastServerType = myGame.myItemType;
+			int lastItemType = myGame.myItemType;
 			myGame.useItem(myGame.myItemManager.myItemArray[itemIndex]);
 			myGame.myItemManager.delItem(itemIndex);
 
@@ -894,7 +894,7 @@ public class MainChar : MyGameObject
 					playAnim(ANIM_RUSH);
 				}
 			}
-			else if (lastServerType == ItemManager.TYPE_SPEED)
+			else if (lastItemType == ItemManager.TYPE_SPEED)
 			{
 				playAnim(ANIM_PUSH);
 			}

@@ -159,9 +159,9 @@ public class UIMainGame : MyGameObject
 				if( Input.mousePosition.x > Screen.width/2 )
 				{
 					tmpRect.Set( 520,740,100,100 );
-					Rect pauseRect = GlobalRes.scaleByPhoneBottom(tmpRect);
-					if( Input.mousePosition.x >= pauseRect.xMin && Input.mousePosition.x <= pauseRect.xMax
-						&& Screen.height-Input.mousePosition.y >= pauseRect.yMin && Screen.height-Input.mousePosition.y <= pauseRect.yMax )
+					Rect jumpRect = GlobalRes.scaleByPhoneBottom(tmpRect);
+					if( Input.mousePosition.x >= jumpRect.xMin && Input.mousePosition.x <= jumpRect.xMax
+						&& Screen.height-Input.mousePosition.y >= jumpRect.yMin && Screen.height-Input.mousePosition.y <= jumpRect.yMax )
 					{
 					}
 					else

@@ -106,10 +106,10 @@ public class UIMainMenu : MyGameObject
 					GameObject uilevelmenu = GameObject.Find( "UILevelMenu" );
 					if( uilevelmenu )
 					{
-						UILevelMenu script2 = (UILevelMenu)uilevelmenu.GetComponent("UILevelMenu") as UILevelMenu;
-						script2.mySelLevel = myGame.myUser.myClearLevel+1;
-						if( script2.mySelLevel > LevelRes.LEVEL_COUNT )
-							script2.mySelLevel = LevelRes.LEVEL_COUNT;
+						UILevelMenu levelMenu = (UILevelMenu)uilevelmenu.GetComponent("UILevelMenu") as UILevelMenu;
+						levelMenu.mySelLevel = myGame.myUser.myClearLevel+1;
+						if( levelMenu.mySelLevel > LevelRes.LEVEL_COUNT )
+							levelMenu.mySelLevel = LevelRes.LEVEL_COUNT;
 					}
 			
 					myGame.mySoundManager.playSound( SoundManager.TYPE_BUTTON );

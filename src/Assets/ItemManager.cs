@@ -46,21 +46,21 @@ public class ItemManager : ObjectBaseManager
 		{
 			// money
 			initCachedItem(loadPrefab(TYPE_MONEY, subType), 
-							obstacleTypeToCachedIndex(TYPE_MONEY, subType), 
+							itemTypeToCachedIndex(TYPE_MONEY, subType), 
 							20,
 							TYPE_MONEY,
 							GlobalRes.getItemPara1(TYPE_MONEY, subType));
 			
 			// health
 			initCachedItem(loadPrefab(TYPE_HEALTH, subType), 
-							obstacleTypeToCachedIndex(TYPE_HEALTH, subType), 
+							itemTypeToCachedIndex(TYPE_HEALTH, subType), 
 							2,
 							TYPE_HEALTH,
 							GlobalRes.getItemPara1(TYPE_HEALTH, subType));
 			
 			// time
 			initCachedItem(loadPrefab(TYPE_TIME, subType), 
-							obstacleTypeToCachedIndex(TYPE_TIME, subType), 
+							itemTypeToCachedIndex(TYPE_TIME, subType), 
 							2,
 							TYPE_TIME,
 							GlobalRes.getItemPara1(TYPE_TIME, subType));
@@ -69,7 +69,7 @@ public class ItemManager : ObjectBaseManager
 		if (getItemSubType(TYPE_SPEED) > 0)
 		{
 			initCachedItem(loadPrefab(TYPE_SPEED, getItemSubType(TYPE_SPEED)), 
-							obstacleTypeToCachedIndex(TYPE_SPEED, getItemSubType(TYPE_SPEED)), 
+							itemTypeToCachedIndex(TYPE_SPEED, getItemSubType(TYPE_SPEED)), 
 							2,
 							TYPE_SPEED,
 							getItemPara1(TYPE_SPEED));
@@ -78,7 +78,7 @@ public class ItemManager : ObjectBaseManager
 		if (getItemSubType(TYPE_INVINCIBLE) > 0)
 		{
 			initCachedItem(loadPrefab(TYPE_INVINCIBLE, getItemSubType(TYPE_INVINCIBLE)), 
-							obstacleTypeToCachedIndex(TYPE_INVINCIBLE, getItemSubType(TYPE_INVINCIBLE)), 
+							itemTypeToCachedIndex(TYPE_INVINCIBLE, getItemSubType(TYPE_INVINCIBLE)), 
 							2,
 							TYPE_INVINCIBLE,
 							getItemPara1(TYPE_INVINCIBLE));
@@ -87,7 +87,7 @@ public class ItemManager : ObjectBaseManager
 		if (getItemSubType(TYPE_COIN_MAGNET) > 0)
 		{
 			initCachedItem(loadPrefab(TYPE_COIN_MAGNET, getItemSubType(TYPE_COIN_MAGNET)), 
-							obstacleTypeToCachedIndex(TYPE_COIN_MAGNET, getItemSubType(TYPE_COIN_MAGNET)), 
+							itemTypeToCachedIndex(TYPE_COIN_MAGNET, getItemSubType(TYPE_COIN_MAGNET)), 
 							2,
 							TYPE_COIN_MAGNET,
 							getItemPara1(TYPE_COIN_MAGNET));
@@ -96,7 +96,7 @@ public class ItemManager : ObjectBaseManager
 		if (getItemSubType(TYPE_COIN_BOMB) > 0)
 		{
 			initCachedItem(loadPrefab(TYPE_COIN_BOMB, getItemSubType(TYPE_COIN_BOMB)), 
-							obstacleTypeToCachedIndex(TYPE_COIN_BOMB, getItemSubType(TYPE_COIN_BOMB)), 
+							itemTypeToCachedIndex(TYPE_COIN_BOMB, getItemSubType(TYPE_COIN_BOMB)), 
 							2,
 							TYPE_COIN_BOMB,
 							getItemPara1(TYPE_COIN_BOMB));
@@ -105,7 +105,7 @@ public class ItemManager : ObjectBaseManager
 		if (getItemSubType(TYPE_BOMB) > 0)
 		{
 			initCachedItem(loadPrefab(TYPE_BOMB, getItemSubType(TYPE_BOMB)), 
-							obstacleTypeToCachedIndex(TYPE_BOMB, getItemSubType(TYPE_BOMB)), 
+							itemTypeToCachedIndex(TYPE_BOMB, getItemSubType(TYPE_BOMB)), 
 							2,
 							TYPE_BOMB,
 							getItemPara1(TYPE_BOMB));
@@ -114,7 +114,7 @@ public class ItemManager : ObjectBaseManager
 		if (getItemSubType(TYPE_DIAMOND) > 0)
 		{
 			initCachedItem(loadPrefab(TYPE_DIAMOND, getItemSubType(TYPE_DIAMOND)), 
-							obstacleTypeToCachedIndex(TYPE_DIAMOND, getItemSubType(TYPE_DIAMOND)), 
+							itemTypeToCachedIndex(TYPE_DIAMOND, getItemSubType(TYPE_DIAMOND)), 
 							10,
 							TYPE_DIAMOND,
 							getItemPara1(TYPE_DIAMOND));
@@ -300,7 +300,7 @@ public class ItemManager : ObjectBaseManager
 		return true;
 	}
 	
-	public bool checkitemOverlap(ref Vector3 pos)
+	public bool checkItemOverlap(ref Vector3 pos)
 	{
 		// self
 		Item item = myGame.myObstacleManager.getOverlapItem(pos, 0, null);
@@ -360,7 +360,7 @@ public class ItemManager : ObjectBaseManager
 		
 		for (int i = 0; i < count; i ++)
 		{
-			Item itemObj = getCachedItem(obstacleTypeToCachedIndex(TYPE_MONEY, subType));
+			Item itemObj = getCachedItem(itemTypeToCachedIndex(TYPE_MONEY, subType));
 			
 			if (itemObj == null)
 			{
@@ -393,14 +393,14 @@ public class ItemManager : ObjectBaseManager
 	public void addItemNormal(int type, int subType, int para1, int para2, int count, Vector3 startPos)
 	{
 		// check overlap
-		bool check = checkitemOverlap(ref startPos);
+		bool check = checkItemOverlap(ref startPos);
 		
 		if (!check)
 		{
 			return;
 		}
 		
-		Item itemObj = getCachedItem(obstacleTypeToCachedIndex(type, subType));
+		Item itemObj = getCachedItem(itemTypeToCachedIndex(type, subType));
 		
 		if (itemObj == null)
 		{
@@ -564,7 +564,7 @@ public class ItemManager : ObjectBaseManager
 		return GlobalRes.getItemPara2(type, subType);
 	}
 	
-	public int obstacleTypeToCachedIndex(int type, int subType)
+	public int itemTypeToCachedIndex(int type, int subType)
 	{
 		switch (type)
 		{

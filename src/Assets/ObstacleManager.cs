@@ -15,13 +15,13 @@ public class ObstacleManager : ObjectBaseManager {
 	public static string ANIM_FALL_FRONT = "fall-front";
 	public static string ANIM_FALL_BACK = "fall-back";
 	public float myNextObstacleDistance;
-	public int[] mylineOrder = new int[3];
+	public int[] myLineOrder = new int[3];
 	
 	public override void Start(){
 		base.Start();
-		mylineOrder[0] = 0;
-		mylineOrder[1] = 1;
-		mylineOrder[2] = 2;
+		myLineOrder[0] = 0;
+		myLineOrder[1] = 1;
+		myLineOrder[2] = 2;
 	}
 		
 	public void process(){
@@ -58,7 +58,7 @@ public class ObstacleManager : ObjectBaseManager {
 				shuffleLineOrder();
 				int totalHeight = 0;
 				for(int i=0; i<cnt; i++){
-					float lineX = GlobalRes.lineToDistance(mylineOrder[i]);
+					float lineX = GlobalRes.lineToDistance(myLineOrder[i]);
 					int type;
 					if(totalHeight >= 4){
 						type = randomObstacleType(1);
@@ -109,9 +109,9 @@ public class ObstacleManager : ObjectBaseManager {
 	private void shuffleLineOrder(){
 		for(int i=0; i<3; i++){
 			int j = GlobalRes.m_rand.Next()%3;
-			int temp = mylineOrder[i];
-			mylineOrder[i] = mylineOrder[j];
-			mylineOrder[j] = temp;			
+			int temp = myLineOrder[i];
+			myLineOrder[i] = myLineOrder[j];
+			myLineOrder[j] = temp;			
 		}
 	}
 	

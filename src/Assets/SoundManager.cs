@@ -94,57 +94,57 @@ public class SoundManager : MyGameObject {
 		if(myGame.myUser.mySound != GameRes.SOUND_ON){
 			return;
 		}
-		AudioSource ad = myAudioArray[myAudioIndex];
+		AudioSource source = myAudioArray[myAudioIndex];
 		myAudioIndex++;
 		myAudioIndex %= 3;
 		if(type == TYPE_BUTTON){
-			ad.PlayOneShot(myButtonSound);
+			source.PlayOneShot(myButtonSound);
 		}else if(type == TYPE_JUMP){
-			ad.PlayOneShot(myJumpSound);
+			source.PlayOneShot(myJumpSound);
 		}else if(type == TYPE_LAND){
-			ad.PlayOneShot(myLandSound);
+			source.PlayOneShot(myLandSound);
 		}else if(type == TYPE_MOVE){
-			ad.PlayOneShot(myMoveSound, 0.5f);
+			source.PlayOneShot(myMoveSound, 0.5f);
 		}else if(type == TYPE_HIT){
-			ad.PlayOneShot(myHitSound);
+			source.PlayOneShot(myHitSound);
 		}else if(type == TYPE_FALL){
-			ad.PlayOneShot(myFallSound);
+			source.PlayOneShot(myFallSound);
 		}else if(type == TYPE_WIN){
-			ad.PlayOneShot(myWinSound);
+			source.PlayOneShot(myWinSound);
 		}else if(type == TYPE_TIMEOUT){
-			ad.PlayOneShot(myTimeoutSound);
+			source.PlayOneShot(myTimeoutSound);
 		}else if(type == TYPE_HIT_MALE){
-			ad.PlayOneShot(myHitMaleSound);
+			source.PlayOneShot(myHitMaleSound);
 		}else if(type == TYPE_HIT_FEMALE){
-			ad.PlayOneShot(myHitFemaleSound);
+			source.PlayOneShot(myHitFemaleSound);
 		}else if(type == TYPE_GET_COIN){
-			ad.PlayOneShot(myGetCoinSound);
+			source.PlayOneShot(myGetCoinSound);
 		}else if(type == TYPE_GET_HEALTH){
-			ad.PlayOneShot(myGetHealthSound);
+			source.PlayOneShot(myGetHealthSound);
 		}else if(type == TYPE_GET_GEM){
-			ad.PlayOneShot(myGetGemSound);
+			source.PlayOneShot(myGetGemSound);
 		}else if(type == TYPE_GET_TIME){
-			ad.PlayOneShot(myGetTimeSound);
+			source.PlayOneShot(myGetTimeSound);
 		}else if(type == TYPE_GET_OTHER){
-			ad.PlayOneShot(myGetOtherSound);
+			source.PlayOneShot(myGetOtherSound);
 		}else if(type == TYPE_USE_BOMB){
-			ad.PlayOneShot(myUseBombSound);
+			source.PlayOneShot(myUseBombSound);
 		}else if(type == TYPE_USE_COIN_BOMB){
-			ad.PlayOneShot(myUseCoinBombSound);
+			source.PlayOneShot(myUseCoinBombSound);
 		}else if(type == TYPE_DOOR_CLOSE){
-			ad.PlayOneShot(myDoorCloseSound);
+			source.PlayOneShot(myDoorCloseSound);
 		}else if(type == TYPE_SELECT){
-			ad.PlayOneShot(mySelectSound);
+			source.PlayOneShot(mySelectSound);
 		}else if(type == TYPE_UPGRADE){
-			ad.PlayOneShot(myUpgradeSound);
+			source.PlayOneShot(myUpgradeSound);
 		}else if(type == TYPE_COUNT_DOWN){
-			ad.PlayOneShot(myCountDownSound);
+			source.PlayOneShot(myCountDownSound);
 		}else if(type == TYPE_TIME_OUT_COUNT_DOWN){
-			ad.PlayOneShot(myTimeOutCountDownSound);
+			source.PlayOneShot(myTimeOutCountDownSound);
 		}else if(type == TYPE_START){
-			ad.PlayOneShot(myStartSound);
+			source.PlayOneShot(myStartSound);
 		}else if(type == TYPE_EFFECT_COUNT_DOWN){
-			ad.PlayOneShot(myEffectCountDownSound);
+			source.PlayOneShot(myEffectCountDownSound);
 		}
 	}
 	

@@ -163,13 +163,13 @@ public class GameplayTests : Play {
 		Assert.Equal(Game.STATE_LEVEL_CLEAR, game.myGameState);
 		Assert.True(reported("anim MainChar win01") && reported("sound myWinSound"));
 		Assert.True(drawn("imageYouMadeIt") && drawn("btnNextStageStyle"));
-		Assert.Equal(LevelRes.getLevelStar(1, game.myTimeLeft), game.mylevelStar);
+		Assert.Equal(LevelRes.getLevelStar(1, game.myTimeLeft), game.myLevelStar);
 		Assert.Equal(5, Host.myDrawn.FindAll(d => d.myName == "imageClearStarBG").Count);
 		Assert.Equal(LevelRes.LEVEL_END_COIN[0], user.myCoin);
 		Assert.Equal(1, user.myClearLevel);
 		Commands.wait(2);
 		Assert.Equal(1, PlayerPrefs.GetInt("KEY_CLEAR_LEVEL"));
-		Assert.Equal(game.mylevelStar, PlayerPrefs.GetInt("KEY_LEVEL_STAR0"));
+		Assert.Equal(game.myLevelStar, PlayerPrefs.GetInt("KEY_LEVEL_STAR0"));
 
 		Commands.tap("btnNextStageStyle");
 		Host.runFrames(2);

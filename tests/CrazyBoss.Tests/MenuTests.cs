@@ -86,7 +86,7 @@ public class MenuTests : Play {
 		user.setFirstGame(false);
 		Commands.tap("btnStartStyle");
 		Commands.tap("btnStage1Style");
-		Assert.Equal(2, game.myItemManager.myCachedCountArray[game.myItemManager.obstacleTypeToCachedIndex(ItemManager.TYPE_INVINCIBLE, 1)]);
+		Assert.Equal(2, game.myItemManager.myCachedCountArray[game.myItemManager.itemTypeToCachedIndex(ItemManager.TYPE_INVINCIBLE, 1)]);
 		Assert.Equal(2, game.myHP);
 	}
 

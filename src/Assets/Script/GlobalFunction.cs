@@ -13,24 +13,24 @@ public class GlobalFunction {
 	
 	static public string minutesToString(float time)
 	{
-		int i1;
-		int i2;
+		int minutes;
+		int seconds;
 		string result;
 		
-		i1 = Mathf.FloorToInt(time/60);
-		i2 = Mathf.FloorToInt(time-i1*60);
-		result = i1.ToString()+":";
-		if(i2 == 0)
+		minutes = Mathf.FloorToInt(time/60);
+		seconds = Mathf.FloorToInt(time-minutes*60);
+		result = minutes.ToString()+":";
+		if(seconds == 0)
 		{
 			result += "00";
 		}
-		else if(i2 < 10)
+		else if(seconds < 10)
 		{
-			result = result + "0" +i2.ToString();
+			result = result + "0" +seconds.ToString();
 		}
 		else
 		{
-			result = result + i2.ToString();
+			result = result + seconds.ToString();
 		}
 		return result;
 	}

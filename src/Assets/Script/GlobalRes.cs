@@ -8,7 +8,7 @@ public class GlobalRes
 	static public float WALL_X = 1.4f;
 	static public float FLOOR_WIDTH = 2.75f;
 	
-	// wall / de coration position
+	// wall / decoration position
 	static public float DECORATION_X1 = 1f;
 	static public float DECORATION_X2 = 0.8f;
 	static public float DECORATION_RANDOM_DIST = 0.4f;
@@ -132,7 +132,7 @@ public class GlobalRes
 	// cloud
 	static public float GOAL_DISTANCE_RANGE = 5f;
 	
-	// sift line
+	// shift line
 	static public float SHIFT_LINE_DISTANCE = 10f;
 	
 	// character info
@@ -197,19 +197,19 @@ public class GlobalRes
 	
 	static public int randomMoneySubType()
 	{
-		int level;
+		int chance;
 		
-		level = m_rand.Next() % 100;
-		if(level < MONEY1_CHANCE)
+		chance = m_rand.Next() % 100;
+		if(chance < MONEY1_CHANCE)
 		{
 			return 1;
 		}
-		level -= MONEY1_CHANCE;
-		if(level < MONEY2_CHANCE)
+		chance -= MONEY1_CHANCE;
+		if(chance < MONEY2_CHANCE)
 		{
 			return 2;
 		}
-		level -= MONEY2_CHANCE;
+		chance -= MONEY2_CHANCE;
 		
 		return 3;
 	}

@@ -4,7 +4,7 @@ public class IntroMainChar : MyGameObject {
 	
 	private Animation myAnim;
 	private float myAnimTime;
-	private float mySoundTIme;
+	private float mySoundTime;
 	private bool myWorkFlag;
 	
 	// Use this for initialization
@@ -39,12 +39,12 @@ public class IntroMainChar : MyGameObject {
 			{
 				audio.Play();
 			}
-			mySoundTIme = 0.03f;
+			mySoundTime = 0.03f;
 		}
 		else
 		{
 			myAnimTime -= Time.deltaTime;
-			mySoundTIme -= Time.deltaTime;
+			mySoundTime -= Time.deltaTime;
 			
 			if(myAnimTime <= 0f)
 			{
@@ -62,13 +62,13 @@ public class IntroMainChar : MyGameObject {
 				audio.Stop();
 				myWorkFlag = false;
 			}
-			else if(myWorkFlag == true && audio.isPlaying == false && mySoundTIme <= 0f)
+			else if(myWorkFlag == true && audio.isPlaying == false && mySoundTime <= 0f)
 			{
 				if(myGame.myUser.mySound == GameRes.SOUND_ON)
 				{
 					audio.Play();
 				}
-				mySoundTIme += Time.deltaTime;
+				mySoundTime += Time.deltaTime;
 			}
 		}
 		

@@ -120,19 +120,19 @@ public class UILevelClearMenu : MyGameObject {
 		GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(378, 426, 76, 76)), myGame.imageClearStarBG);
 		GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(472, 426, 76, 76)), myGame.imageClearStarBG);
 		
-		if(myGame.mylevelStar >= 1) {
+		if(myGame.myLevelStar >= 1) {
 			GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(96, 426, 76, 76)), myGame.imageClearStar);
 		}
-		if(myGame.mylevelStar >= 2) {
+		if(myGame.myLevelStar >= 2) {
 			GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(190, 426, 76, 76)), myGame.imageClearStar);
 		}
-		if(myGame.mylevelStar >= 3) {
+		if(myGame.myLevelStar >= 3) {
 			GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(284, 426, 76, 76)), myGame.imageClearStar);
 		}
-		if(myGame.mylevelStar >= 4) {
+		if(myGame.myLevelStar >= 4) {
 			GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(378, 426, 76, 76)), myGame.imageClearStar);
 		}
-		if(myGame.mylevelStar >= 5) {
+		if(myGame.myLevelStar >= 5) {
 			GUI.DrawTexture(GlobalRes.scaleByPhone(new Rect(472, 426, 76, 76)), myGame.imageClearStar);
 		}
 	}

@@ -41,7 +41,7 @@ public class Game : MonoBehaviour {
     public int myHP;
     public float myMoveSpeed;
     public float mySpeedDistModifier = 1;
-    public int mylevelStar;
+    public int myLevelStar;
     public float myCountDownTime;
 
     public bool myCameraFreezeFlag;
@@ -138,7 +138,7 @@ public class Game : MonoBehaviour {
     public GUIStyle btnHomeStyle;
 
 
-    /* Game Screen Ststus Textures */
+    /* Game Screen Status Textures */
     public Texture imageHeartBG;
     public Texture imageHeart;
     public Texture imageCoin;
@@ -244,7 +244,7 @@ public class Game : MonoBehaviour {
     public GUIStyle btnBuy;
     public Texture imageCharShopDialog;
 
-    /* Item Shop Menu Textures and Styles */
+    /* IAP Menu Textures and Styles */
     public Texture imageIAPTitle;
     public Texture imageIAPWindow;
     public GUIStyle btnIAPStyle01;
@@ -819,7 +819,7 @@ public class Game : MonoBehaviour {
 
         myUser.myTotalDistance += getDistanceMoved();
 
-        StartCoroutine(myDelaySaveData(2.0f));
+        StartCoroutine(delaySaveData(2.0f));
         sendScoreToGameCenter();
     }
 
@@ -836,17 +836,17 @@ public class Game : MonoBehaviour {
         myGameState = STATE_LEVEL_CLEAR;
         setMenuState(MENU_STATE_LEVEL_COMPLETED_MENU);
         cancelItemEffect();
-        mylevelStar = LevelRes.getLevelStar(myLevel, myTimeLeft);
+        myLevelStar = LevelRes.getLevelStar(myLevel, myTimeLeft);
         if (myGameMode == GAME_MODE_NORMAL) {
-            myUser.updateClearLevel(myLevel, mylevelStar);
+            myUser.updateClearLevel(myLevel, myLevelStar);
         }
 
         myUser.myTotalDistance += getDistanceMoved();
 
-        StartCoroutine(myDelaySaveData(2.0f));
+        StartCoroutine(delaySaveData(2.0f));
     }
 
-    IEnumerator myDelaySaveData(float delay) {
+    IEnumerator delaySaveData(float delay) {
         yield return new WaitForSeconds(delay);
         myUser.saveData();
     }

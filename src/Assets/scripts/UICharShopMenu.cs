@@ -46,14 +46,14 @@ public class UICharShopMenu : MyGameObject
 		
 		if(myMoveFlag)
 		{
-			float oldOffectX=myOffsetX;
+			float oldOffsetX=myOffsetX;
 			if(myOffsetX < 0)
 				myOffsetX += (myVelocityX*Time.deltaTime);
 			else
 				myOffsetX -= (myVelocityX*Time.deltaTime);
 			
-			if((oldOffectX < 0 && myOffsetX >= 0)
-				|| (oldOffectX > 0 && myOffsetX <= 0))
+			if((oldOffsetX < 0 && myOffsetX >= 0)
+				|| (oldOffsetX > 0 && myOffsetX <= 0))
 			{
 				myOffsetX = 0;
 				myMoveFlag = false;
@@ -420,7 +420,7 @@ public class UICharShopMenu : MyGameObject
 	
 	private void drawItemPrice(int price)
 	{
-		int underscoreWidth = 28;
+		int digitWidth = 28;
 		int x = 0;
 		int realX = 50;
 		int realY = 600;
@@ -431,7 +431,7 @@ public class UICharShopMenu : MyGameObject
 				GlobalRes.scaleByPhone(new Rect(realX+x,realY,28,36)),myGame.imageShopPriceNumber,
 				new Rect((84 + digit*28)/364f,0,(1f/13f),1));
 		}
-		x += underscoreWidth;
+		x += digitWidth;
 
 		if (price >= 1000)
 		{
@@ -440,7 +440,7 @@ public class UICharShopMenu : MyGameObject
 				GlobalRes.scaleByPhone(new Rect(realX+x,realY,28,36)),myGame.imageShopPriceNumber,
 				new Rect((84 + digit*28)/364f,0,(1f/13f),1));
 		}
-		x += underscoreWidth;
+		x += digitWidth;
 
 		if (price >= 100)
 		{
@@ -449,7 +449,7 @@ public class UICharShopMenu : MyGameObject
 				GlobalRes.scaleByPhone(new Rect(realX+x,realY,28,36)),myGame.imageShopPriceNumber,
 				new Rect((84 + digit*28)/364f,0,(1f/13f),1));
 		}
-		x += underscoreWidth;
+		x += digitWidth;
 
 		if (price >= 10)
 		{
@@ -458,7 +458,7 @@ public class UICharShopMenu : MyGameObject
 				GlobalRes.scaleByPhone(new Rect(realX+x,realY,28,36)),myGame.imageShopPriceNumber,
 				new Rect((84 + digit*28)/364f,0,(1f/13f),1));
 		}
-		x += underscoreWidth;
+		x += digitWidth;
 		
 		int digit1 = (price/1)%10;
 		GUI.DrawTextureWithTexCoords(

@@ -50,7 +50,7 @@ public class User : MonoBehaviour {
 			myMainCharHeadItem[i] = 0;
 		}
 		
-		//0			original charactor		
+		//0			original character		
 		myMainChar = new int[GlobalRes.MAIN_CHAR_COUNT];
 		for (int i=0;i<GlobalRes.MAIN_CHAR_COUNT;i++) {
 			myMainChar[i] = 0;
