@@ -370,14 +370,9 @@ public class MainChar : MyGameObject
 			return;
 		}
 		
-		Vector3 point0 = new Vector3(transform.position.x, 0, transform.position.z + 0.5f);
-		Vector3 point1 = new Vector3(transform.position.x, 0, transform.position.z + 1.0f);
-		Vector3 point2 = new Vector3(transform.position.x, 0, transform.position.z + 1.5f);
-		Vector3 point3 = new Vector3(transform.position.x, 0, transform.position.z);
-		
 		for (int i = myGame.myItemManager.myItemCount - 1; i >= 0; i--)
 		{
-			Item tmp = (Item)myGame.myItemManager.myItemArray[i];
+			Item tmp = myGame.myItemManager.myItemArray[i];
 			if (tmp == null)
 			{
 				continue;

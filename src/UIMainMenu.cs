@@ -106,7 +106,7 @@ public class UIMainMenu : MyGameObject
 					GameObject uilevelmenu = GameObject.Find( "UILevelMenu" );
 					if( uilevelmenu )
 					{
-						UILevelMenu levelMenu = (UILevelMenu)uilevelmenu.GetComponent("UILevelMenu") as UILevelMenu;
+						UILevelMenu levelMenu = (UILevelMenu)uilevelmenu.GetComponent("UILevelMenu");
 						levelMenu.mySelLevel = myGame.myUser.myClearLevel+1;
 						if( levelMenu.mySelLevel > LevelRes.LEVEL_COUNT )
 							levelMenu.mySelLevel = LevelRes.LEVEL_COUNT;

@@ -29,10 +29,10 @@ public class MainCamera : MyGameObject
 				|| myGame.myMainChar.myCurrAnim == MainChar.ANIM_WIN01
 				|| myGame.myMainChar.myCurrAnim == MainChar.ANIM_WIN02)
 			{
-				transform.position = new Vector3(0, 0 + GlobalRes.CAMERA_UP - myExtraUp, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND - myExtraBehind);
+				transform.position = new Vector3(0, GlobalRes.CAMERA_UP - myExtraUp, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND - myExtraBehind);
 				transform.LookAt(new Vector3(0, GlobalRes.CAMERA_LOOK_AT_BELOW, myGame.myMainChar.transform.position.z + GlobalRes.CAMERA_LOOK_AT_BEFORE - myExtraBehind));
 				
-				myExtraBehind += Time.deltaTime * 1.0F;
+				myExtraBehind += Time.deltaTime;
 				myExtraUp += Time.deltaTime;
 				
 				if (myExtraBehind > GlobalRes.CAMERA_EXTRA_BEHIND)
@@ -48,11 +48,11 @@ public class MainCamera : MyGameObject
 			else if (myGame.myMainChar.myCurrAnim == MainChar.ANIM_FALL01
 				|| myGame.myMainChar.myCurrAnim == MainChar.ANIM_FALL02)
 			{
-				transform.position = new Vector3(0, 0 + GlobalRes.CAMERA_UP + myExtraUp, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND + myExtraBehind);
+				transform.position = new Vector3(0, GlobalRes.CAMERA_UP + myExtraUp, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND + myExtraBehind);
 				transform.LookAt(new Vector3(0, GlobalRes.CAMERA_LOOK_AT_BELOW, myGame.myMainChar.transform.position.z + GlobalRes.CAMERA_LOOK_AT_BEFORE + myExtraBehind));
 				
 				
-				myExtraBehind += Time.deltaTime * 1.0F;
+				myExtraBehind += Time.deltaTime;
 				myExtraUp += Time.deltaTime;
 				
 				if (myExtraBehind > GlobalRes.CAMERA_EXTRA_BEHIND_GAMEOVER)
@@ -67,13 +67,13 @@ public class MainCamera : MyGameObject
 			}
 			else
 			{
-				transform.position = new Vector3(0, 0 + GlobalRes.CAMERA_UP, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND);
+				transform.position = new Vector3(0, GlobalRes.CAMERA_UP, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND);
 				transform.LookAt(new Vector3(0, GlobalRes.CAMERA_LOOK_AT_BELOW, myGame.myMainChar.transform.position.z + GlobalRes.CAMERA_LOOK_AT_BEFORE));				
 			}
 		}
 		else
 		{
-			transform.position = new Vector3(0, 0 + GlobalRes.CAMERA_UP, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND);
+			transform.position = new Vector3(0, GlobalRes.CAMERA_UP, myGame.myMainChar.transform.position.z - GlobalRes.CAMERA_BEHIND);
 			transform.LookAt(new Vector3(0, GlobalRes.CAMERA_LOOK_AT_BELOW, myGame.myMainChar.transform.position.z + GlobalRes.CAMERA_LOOK_AT_BEFORE));
 		}
 	}

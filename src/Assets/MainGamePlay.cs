@@ -17,9 +17,9 @@ public class MainGamePlay : MyGameObject {
 
 		string resName = "MainChar/MainChar" + (myGame.myUser.myCurrMainChar+1);
 		GameObject go = (GameObject)Resources.Load(resName);
-		GameObject MainChar = (GameObject)Instantiate(go);
-		MainChar.name = "MainChar";		
-		MainChar.transform.Rotate(new Vector3(0,90,0));	
+		GameObject mainChar = (GameObject)Instantiate(go);
+		mainChar.name = "MainChar";		
+		mainChar.transform.Rotate(new Vector3(0,90,0));	
 	}
 
 	public override void Start () {

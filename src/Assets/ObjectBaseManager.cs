@@ -33,8 +33,7 @@ public class ObjectBaseManager : MyGameObject {
 	
 	public void initCachedItem(GameObject prefab, int index, int count, int type = 0, int para1 = 0){		
 		for(int i=0; i<count; i++){
-			Object obj = Instantiate(prefab, new Vector3(0,0,0), Quaternion.identity);
-			GameObject go = (GameObject)obj;
+			GameObject go = (GameObject)Instantiate(prefab, new Vector3(0,0,0), Quaternion.identity);
 			if(go.rigidbody){
 				go.rigidbody.isKinematic = true;
 			}

@@ -38,7 +38,7 @@ public class Item {
 	{
 		if(myGameObject != null && myAnim == null)
 		{
-			myAnim = (Animation)(myGameObject.GetComponent("Animation"));
+			myAnim = (Animation)myGameObject.GetComponent("Animation");
 		}
 	}
 	

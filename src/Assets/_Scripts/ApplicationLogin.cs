@@ -28,7 +28,7 @@ public class ApplicationLogin : MonoBehaviour {
 
 		string temp=PlayerPrefs.GetString("KEY_LAST_HOUSE_ADS_TIME","0");
 		long ticks = long.Parse(temp);
-		myLastShowAdsTime= (new DateTime(ticks));
+		myLastShowAdsTime= new DateTime(ticks);
 
 	}
 	public void process(){
@@ -73,7 +73,7 @@ public class ApplicationLogin : MonoBehaviour {
 	}
 	public string findNodeValue(XmlElement root,string key){
 		XmlNodeList list =root.GetElementsByTagName(key);
-		if(list != null && list.Count > 0 && ((object)list).ToString().Length > 0) {
+		if(list != null && list.Count > 0 && list.ToString().Length > 0) {
 			XmlElement nod=(XmlElement) list.Item(0);
 			return nod.FirstChild.Value;
 		}
@@ -82,7 +82,6 @@ public class ApplicationLogin : MonoBehaviour {
 	IEnumerator login(){
 		WWWForm form = new WWWForm();
 		Hashtable headers = form.headers;
-		byte[] rawData = form.data;
 
 		mySpalsUserID=PlayerPrefs.GetString("KEY_SPALS_ID");
 		string auth = "Basic " + System.Convert.ToBase64String(System.Text.ASCIIEncoding.ASCII.GetBytes("API_USER" + ":"+"API_PASSWORD"));
@@ -110,7 +109,7 @@ public class ApplicationLogin : MonoBehaviour {
 					
 					XmlElement root=(XmlElement) rootList.Item(0);
 					XmlNodeList userID= root.GetElementsByTagName("USERID");
-					if(userID != null && userID.Count > 0 && ((object)userID).ToString().Length > 0) {
+					if(userID != null && userID.Count > 0 && userID.ToString().Length > 0) {
 						XmlElement nod=(XmlElement) userID.Item(0);
 						mySpalsUserID = nod.FirstChild.Value;
 						PlayerPrefs.SetString("KEY_SPALS_ID",mySpalsUserID);
@@ -154,7 +153,7 @@ public class ApplicationLogin : MonoBehaviour {
 			while(true){
 				if(myWWWImage.isDone){
 					myImageLoad=true;
-					myImageTexture = new Texture2D((int)myWWWImage.texture.width, (int)myWWWImage.texture.height, TextureFormat.ARGB32, false);
+					myImageTexture = new Texture2D(myWWWImage.texture.width, myWWWImage.texture.height, TextureFormat.ARGB32, false);
 					myWWWImage.LoadImageIntoTexture(myImageTexture);
 					break;
 				}

@@ -46,7 +46,6 @@ public class DecorationManager:ObjectBaseManager {
 		float px=0;
 		float py=0;
 		float nextZcal=myNextZ;
-		Quaternion q=Quaternion.identity;
 		for(int i=0;i<100;i++){
 			if((nextZcal-startCheckZ)>myRange){
 				break;	
@@ -58,8 +57,7 @@ public class DecorationManager:ObjectBaseManager {
 			}
 			int decoIndex= getRandomizedDecorationIndex();
 			for(int j=0;j<myReturnGroupCount;j++){
-				int decoIndex2=decoIndex;
-				Item item=getCachedItem(decoIndex2);
+				Item item=getCachedItem(decoIndex);
 				if(item==null){
 					if(returnFlag){
 						return;
@@ -68,21 +66,21 @@ public class DecorationManager:ObjectBaseManager {
 				}
 				if(myGame.myCurrShiftLineDistance>0){
 					if(Mathf.Abs(nextZcal-myGame.myCurrShiftLineDistance)<1){
-						addCachedItem(item,decoIndex2);
+						addCachedItem(item,decoIndex);
 						myNextZ+=2;
 						nextZcal=myNextZ;
 						break;
 					}
 				}
 				putItemToArray(item);
-				px=getDecoX(decoIndex2);
+				px=getDecoX(decoIndex);
 				px+=myGame.myFloorManager.findFloorX(nextZcal);
 				item.myGameObject.transform.eulerAngles=new  Vector3(0,0,0);
 				item.myGameObject.transform.position= new Vector3(px,py,nextZcal);
 				item.myGameObject.transform.Rotate(new Vector3(270,getDecoRotation(decoIndex),0));
 				
 				
-				float stepz=getDecoStepZ(decoIndex2);
+				float stepz=getDecoStepZ(decoIndex);
 				float addZ=GlobalRes.DECORATION_RANDOM_START + (GlobalRes.DECORATION_RANDOM_RANGE * (GlobalRes.m_rand.Next()%100))/100f;
 				nextZcal= nextZcal+stepz+addZ;
 				myNextZ=nextZcal;
@@ -127,7 +125,7 @@ public class DecorationManager:ObjectBaseManager {
 	}
 	private float getDecoRotation(int decoIndex){
 		if(decoIndex==1){
-			int r= (int)GlobalRes.m_rand.Next()%2;
+			int r= GlobalRes.m_rand.Next()%2;
 			if(myType==DECORATION_TYPE_LEFT){
 				if(r==0){
 					return 270;
@@ -148,7 +146,6 @@ public class DecorationManager:ObjectBaseManager {
 	
 	private GameObject loadPrefab(int index){
 		string name=""; 
-		char floorchar=(char)(97 +  (myGame.myLevel-1) % LevelRes.PAGE_LEVEL_COUNT);
 		if(index==0){
 			name="decoration/DecoDesk01";
 		}if(index==1){

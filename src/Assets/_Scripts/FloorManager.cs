@@ -62,8 +62,6 @@ public class FloorManager:ObjectBaseManager {
 			if(it.myGameObject.renderer==null){
 				continue;
 			}			
-			float length=it.myGameObject.renderer.bounds.size.z;
-		
 			if(it.myGameObject.renderer.bounds.min.z <= z){
 				if(it.myGameObject.renderer.bounds.max.z >= z){
 					return it.myGameObject.transform.position.x;

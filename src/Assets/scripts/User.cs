@@ -142,8 +142,8 @@ public class User : MonoBehaviour {
 		}
 
 		
-		GameCenterBinding.reportScore((long)myCoin, GlobalRes.GAME_CENTER_TOTAL_GOLD);
-		GameCenterBinding.reportScore((long)myTotalDistance, GlobalRes.GAME_CENTER_TOTAL_DISTANCE);
+		GameCenterBinding.reportScore(myCoin, GlobalRes.GAME_CENTER_TOTAL_GOLD);
+		GameCenterBinding.reportScore(myTotalDistance, GlobalRes.GAME_CENTER_TOTAL_DISTANCE);
 		
 		PlayerPrefs.Save();
 	}
@@ -254,7 +254,7 @@ public class User : MonoBehaviour {
 			myLevelStar[level-1] = levelStar;	
 
 			//gamecenter, total star
-			GameCenterBinding.reportScore((long)getTotalStar(), GlobalRes.GAME_CENTER_TOTAL_STAR);
+			GameCenterBinding.reportScore(getTotalStar(), GlobalRes.GAME_CENTER_TOTAL_STAR);
 		}
 
 		myCoin += LevelRes.LEVEL_END_COIN[level-1];

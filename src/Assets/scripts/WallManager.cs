@@ -72,7 +72,6 @@ public class WallManager : ObjectBaseManager {
 		float z = myNextZ;
 		
 		float x = 0f;
-		Quaternion rot = Quaternion.identity;
 		
 		for (int loopCount=0;loopCount<50;loopCount++) {
 			if (z - startCheckZ > myRange) {
@@ -114,7 +113,7 @@ public class WallManager : ObjectBaseManager {
 				Item itemWall = getCachedItem(full);				
 				if (itemWall != null) {
 					putItemToArray(itemWall);
-					x = myGame.myFloorManager.findFloorX(z);;
+					x = myGame.myFloorManager.findFloorX(z);
 					itemWall.myGameObject.transform.position =  new Vector3(xVal+x,yVal,z);
 					if (myType == WALL_TYPE_LEFT) {
 						itemWall.myGameObject.transform.eulerAngles = new Vector3(270f,270f,0f);
@@ -153,7 +152,7 @@ public class WallManager : ObjectBaseManager {
 				
 				putItemToArray(itemWall);
 				
-				x = myGame.myFloorManager.findFloorX(z);;
+				x = myGame.myFloorManager.findFloorX(z);
 				itemWall.myGameObject.transform.position =  new Vector3(xVal+x ,
 					yVal, z);
 				if (myType == WALL_TYPE_LEFT) {
@@ -201,7 +200,7 @@ public class WallManager : ObjectBaseManager {
 
 				if (itemWall != null) {
 					putItemToArray(itemWall);
-					x = myGame.myFloorManager.findFloorX(z);;
+					x = myGame.myFloorManager.findFloorX(z);
 					itemWall.myGameObject.transform.position =  new Vector3(xVal+x,yVal,z);
 					if (myType == WALL_TYPE_LEFT) {
 						itemWall.myGameObject.transform.eulerAngles = new Vector3(270f,270f,0f);
@@ -221,7 +220,7 @@ public class WallManager : ObjectBaseManager {
 
 	private GameObject loadWallGroupPrefab(int index) { //0 yellow 1 blue
 		string path = "Wall/Wall";
-		char ch = (char)('a' + ((int)(myGame.myLevel-1)%LevelRes.PAGE_LEVEL_COUNT));
+		char ch = (char)('a' + ((myGame.myLevel-1)%LevelRes.PAGE_LEVEL_COUNT));
 		if (index == 0){
 			path += "01" + ch;
 		} else if (index == 1) {
